@@ -3,12 +3,9 @@ using System.Web;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using ZeltaxTutorials.Moving_2D_objects;
-using Microsoft.Xna.Framework.Storage;
 
 namespace BAH
 {
@@ -16,11 +13,11 @@ namespace BAH
     {
 
         public Color color = new Color(255, 255, 255);
-        public float MaxHealth = 2500 * Core.instance.GetCydazo().Wave;
+        public float MaxHealth = 2500 * Core.instance.GetBertil().Wave;
         float Attackchain = 1000;
 
-        public float Damage = (0.5f * (Core.instance.GetCydazo().Wave / 2));
-        public float Health = (2500+3*Core.instance.GetCydazo().Wave);
+        public float Damage = (0.5f * (Core.instance.GetBertil().Wave / 2));
+        public float Health = (2500+3*Core.instance.GetBertil().Wave);
         public float BulletSpeed = 2;
         public bool LeftBigGun = false;
         public bool RightBigGun = false;
@@ -45,9 +42,9 @@ namespace BAH
 
         public void Reset()
         {
-            MaxHealth = 2500 * Core.instance.GetCydazo().Wave;
-            Health = 2500 * Core.instance.GetCydazo().Wave;
-            Damage = (0.5f * (Core.instance.GetCydazo().Wave / 2));
+            MaxHealth = 2500 * Core.instance.GetBertil().Wave;
+            Health = 2500 * Core.instance.GetBertil().Wave;
+            Damage = (0.5f * (Core.instance.GetBertil().Wave / 2));
             color = new Color(255, 255, 255);
         }
 

@@ -1,0 +1,11 @@
+namespace BAH
+{
+    public static class Program
+    {
+        static void Main()
+        {
+            using (var game = new Core())
+                game.Run();
+        }
+    }
+}
