@@ -130,7 +130,7 @@ namespace BAH
 
 
             string _resultString = null;
-            _resultString = webPost("http://scores.example/score/newscore.php", _postString);
+            _resultString = webPost(Settings.HighscoreServer + "newscore.php", _postString);
 
             if (_resultString == null)
                 return null;
@@ -142,7 +142,7 @@ namespace BAH
                                  "&ModeID=" + modeid +
                                  "&Format=" + listLength;
 
-            return parseToHighscoreTable(webPost("http://scores.example/score/requestscores.php", _postString));
+            return parseToHighscoreTable(webPost(Settings.HighscoreServer + "requestscores.php", _postString));
         }
     }
 

@@ -150,7 +150,8 @@ namespace BAH
                 }
             }
             
-            MainChoice();
+            if (!Core.instance.TypeInName)
+                MainChoice();
             prevKeyboard = keyboard;
             prevGamepad1 = gamepad1;
             prevGamepad2 = gamepad2;
@@ -174,6 +175,12 @@ namespace BAH
             if (CheckKeyboard(Keys.Enter) || CheckGamepad(Buttons.A))
             {
                 if (selected == 0)
+                {
+                    MenuChoose.Play();
+                    ResetFadeOut = true;
+                    Core.gamestate = Core.GameState.Singleplayer;
+                }
+                if (selected == 1)
                 {
                     MenuChoose.Play();
                     Core.gamestate = Core.GameState.Highscore;
