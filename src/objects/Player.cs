@@ -525,7 +525,7 @@ namespace BAH
                     {
                         SelectedWeapon--;
                     }
-                    if (SelectedWeapon == 6 && !UnlockedWeapons.Contains("LaserCannon"))
+                    if (SelectedWeapon == 6 && !UnlockedWeapons.Contains("Lasercannon"))
                     {
                         SelectedWeapon--;
                     }
