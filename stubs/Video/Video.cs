@@ -20,7 +20,7 @@ namespace BAH
         public GraphicsDevice GraphicsDevice;
 
         [ModuleInitializer]
-        internal static void RegisterReader()
+        public static void RegisterReader()
         {
             ContentTypeReaderManager.AddTypeCreator("Microsoft.Xna.Framework.Content.VideoReader", () => new VideoReader());
         }

@@ -53,27 +53,43 @@ namespace BertilHunter.Tests
     {
         protected readonly Core Game;
         private readonly List<Keys> keys;
+        private static readonly MethodInfo pumpEvents = typeof(Game).Assembly.GetType("Microsoft.Xna.Framework.SdlGamePlatform").GetMethod("SdlRunLoop", BindingFlags.NonPublic | BindingFlags.Instance);
 
         protected GamePlay()
         {
             Core.gamestate = Core.GameState.Intro;
+            BAH.Video.RegisterReader(); // as at the program's start: a disposed Game clears the content type creators
             Game = new Core();
+            Game.IsFixedTimeStep = false; // one Update and one Draw a frame, as the game counts frames
             keys = (List<Keys>)typeof(Keyboard).GetField("_keys", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             Frames(1);
         }
 
         public void Dispose()
         {
+            Mouse(683, 384);
             MediaPlayer.Stop();
             Game.Dispose();
         }
 
         protected Player Bertil => Game.GetBertil();
 
+        /// <summary>
+        /// Runs frames as Game.Run does: the window's events, then one Update and one Draw. Drawing is slow
+        /// under Xvfb, so a run of frames draws every tenth one and the last.
+        /// </summary>
         protected void Frames(int count)
         {
             for (int i = 0; i < count; i++)
-                Game.RunOneFrame();
+                Frame(i % 10 == 9 || i == count - 1);
+        }
+
+        private void Frame(bool draw)
+        {
+            if (!draw)
+                Game.SuppressDraw();
+            pumpEvents.Invoke(typeof(Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game), null);
+            Game.RunOneFrame();
         }
 
         /// <summary>Runs frames until the condition holds; fails after the given number of frames.</summary>
@@ -82,7 +98,7 @@ namespace BertilHunter.Tests
             for (int i = 0; !condition(); i++)
             {
                 Assert.True(i < maxFrames, "condition not reached in " + maxFrames + " frames");
-                Frames(1);
+                Frame(i % 10 == 9);
             }
         }
 
@@ -108,10 +124,10 @@ namespace BertilHunter.Tests
             Hold();
         }
 
+        /// <summary>Moves the pointer to (x, y) and presses or releases the left button, through the X server.</summary>
         protected void Mouse(int x, int y, bool pressed = false)
         {
-            typeof(GameWindow).GetField("MouseState", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Game.Window,
-                new MouseState(x, y, 0, pressed ? ButtonState.Pressed : ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released, ButtonState.Released));
+            Process.Start("xdotool", "mousemove " + x + " " + y + (pressed ? " mousedown 1" : " mouseup 1")).WaitForExit();
         }
 
         protected static T Field<T>(object owner, string name)
@@ -119,16 +135,56 @@ namespace BertilHunter.Tests
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(owner);
         }
 
-        protected bool ExitRequested()
-        {
-            object platform = typeof(Game).GetField("Platform", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game);
-            return Field<bool>(Game, "_shouldExit") || Field<int>(platform, "_isExiting") > 0;
-        }
-
         /// <summary>From the start through the intro to the main menu.</summary>
         protected void ToMainMenu()
         {
             Until(() => Core.gamestate == Core.GameState.Main);
+            Frames(2);
+        }
+
+        /// <summary>Main menu, Singleplayer: the story, then Enter on the controls screen starts wave 1.</summary>
+        protected void StartNewGame()
+        {
+            ToMainMenu();
+            Press(Keys.Enter);
+            Until(() => Field<int>(Field<Intro>(Game, "Story"), "level") == 2);
+            Press(Keys.Enter);
+            Assert.Equal(Core.GameState.Singleplayer, Core.gamestate);
+        }
+
+        /// <summary>Waits out the "Wave N is approaching" countdown until the enemies are there.</summary>
+        protected void StartWave()
+        {
+            Until(() => Game.Alien.Count > 0);
+        }
+
+        /// <summary>Wave 1 with a single minion left in it, the last of the wave's groups.</summary>
+        protected Enemy LoneMinion()
+        {
+            StartNewGame();
+            StartWave();
+            Game.Zombie.Clear();
+            Game.Retarded.Clear();
+            Game.Alien.RemoveRange(1, Game.Alien.Count - 1);
+            Game.MoreWaves = (int)Game.maxwaves;
+            return Game.Alien[0];
+        }
+
+        /// <summary>Kills the wave's enemies and waits for the fade to the Lobby.</summary>
+        protected void CompleteWave()
+        {
+            LoneMinion().Health = 0;
+            Until(() => Core.gamestate == Core.GameState.Lobby);
+            Frames(2);
+        }
+
+        /// <summary>Health reaches 0 in wave 1; waits for the fade to the game-over screen.</summary>
+        protected void Die()
+        {
+            StartNewGame();
+            StartWave();
+            Bertil.Health = 0;
+            Until(() => Core.gamestate == Core.GameState.GameOver);
             Frames(2);
         }
     }
