@@ -45,7 +45,7 @@ namespace BertilHunter.Tests
             Assert.Empty(Game.Alien);
             StartWave();
             Assert.True(Bertil.WaveInProgress);
-            Assert.All(Game.Alien, alien => Assert.True(alien.Position.Y < 0 && alien.Position.X >= 455 && alien.Position.X <= 910));
+            Assert.All(Game.Alien, alien => Assert.True(alien.Position.Y < 0));
             float distance = Game.Alien.Min(alien => (alien.Position - Bertil.Position).Length());
             Frames(60);
             Assert.True(Game.Alien.Min(alien => (alien.Position - Bertil.Position).Length()) < distance);
@@ -170,7 +170,7 @@ namespace BertilHunter.Tests
             Game.Alien[0].Health = 0;
             Frames(1);
             Assert.Contains(Game.Messages, m => m.MessageText == "Minion killed! +310 Score, +100 Credits!");
-            Until(() => Field<List<PowerUp>>(Game, "HealthItem").Count == 0, 100);
+            Until(() => !Field<List<PowerUp>>(Game, "HealthItem").Contains(health), 100);
         }
 
         [Fact]

@@ -2541,6 +2541,7 @@ namespace BAH
                         MoreWaves = 1;
                         gameover.Reset();
                         gameover.ResetFadeOut = false;
+                        TypeInName = false;
                         upgrades.ResetUpgrades(); //Resets every upgrades
                         HasGivenPenalty = false;
                     }
