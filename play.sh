@@ -3,7 +3,7 @@
 # machine, then the game pointed at it; the server stops when the game ends.
 set -euo pipefail
 cd "$(dirname "$0")"
-dotnet build BertilHunter.sln -v q -nologo
+dotnet build BertilHunter.sln -v q -nologo -clp:ErrorsOnly
 address="http://127.0.0.1:${BAH_HIGHSCORE_PORT:-8080}/score/"
 dotnet stubs/HighscoreServer/bin/Debug/net10.0/HighscoreServer.dll "$address" highscores.txt &
 server=$!

@@ -12,25 +12,15 @@ namespace BertilHunter.Tests
         private int[] Points => Field<int[]>(Game.scoreclass, "points");
         private string[] Waves => Field<string[]>(Game.scoreclass, "wave");
 
-        private void DieWithScore(int score)
-        {
-            StartNewGame();
-            StartWave();
-            Bertil.Score = score;
-            Bertil.Coins = 300;
-            Bertil.Health = 0;
-            Until(() => Core.gamestate == Core.GameState.GameOver);
-            Frames(2);
-        }
-
         [Fact]
         public void AtGameOverTheTypedNameSendsTheScoreToTheTableThenViewHighscoresShowsIt()
         {
             var server = new HighscoreDB();
             server.sendScore("BertilTable", "1", "Ace", "9", 20000);
             server.sendScore("BertilTable", "1", "Rookie", "1", 100);
-            DieWithScore(12345);
+            Die();
             Assert.True(Game.TypeInName);
+            Bertil.Score = 12345;
             string[] table = server.getScores("BertilTable", "1", 15).GetNames();
             Press(Keys.Enter);
             Assert.True(Game.TypeInName);
@@ -57,7 +47,9 @@ namespace BertilHunter.Tests
         [Fact]
         public void StartOverAfterTheNameEntryBeginsWaveOneWithScoreAndCreditsZero()
         {
-            DieWithScore(500);
+            Die();
+            Bertil.Score = 500;
+            Bertil.Coins = 300;
             Type("Bo");
             Press(Keys.Enter);
             Press(Keys.Enter);
