@@ -45,8 +45,8 @@ namespace BertilHunter.Tests
     public class GameCollection : ICollectionFixture<HighscoreServerFixture> { }
 
     /// <summary>
-    /// The real Core, started as Program starts it, driven frame by frame. Keys and the mouse are fed
-    /// to MonoGame's own input state, since Game.RunOneFrame does not pump the window's events.
+    /// The real Core, started as Program starts it, driven frame by frame. Keys are fed to MonoGame's own
+    /// keyboard state; the mouse goes through the X server (xdotool) and the window's events.
     /// </summary>
     [Collection("Game")]
     public abstract class GamePlay : IDisposable
