@@ -49,6 +49,7 @@ namespace BAH
                 _requestStream = _response.GetResponseStream();
                 _sr = new StreamReader(_requestStream);
                 _resultString = _sr.ReadToEnd();
+                Connected = true;
 
                 if (_sr != null)
                     _sr.Close();
@@ -68,14 +69,14 @@ namespace BAH
         private HighscoreTable parseToHighscoreTable(string tableString)
         {
             string[] _ranks = new string[15];
-            string[] _names = new string[15];
-            string[] _infos = new string[15];
+            string[] _names = Enumerable.Repeat("", 15).ToArray();
+            string[] _infos = Enumerable.Repeat("", 15).ToArray();
             int[] _scores = new int[15];
 
             if (Connected)
             {
                 if (tableString.Trim().Length < "SERVER_".Length || !tableString.Trim().Substring(0, "SERVER_".Length).Equals("SERVER_"))
-                    return null;
+                    return new HighscoreTable(_ranks, _names, _infos, _scores);
                 string _analyzeString = tableString.Trim().Substring("SERVER_".Length);
                 // split table into rows
                 string[] _rows = Regex.Split(_analyzeString, "_ROW_");

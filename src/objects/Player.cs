@@ -1112,6 +1112,7 @@ namespace BAH
                 }
             }
 
+            bool gamepadFireHeld = CheckGamepad2(Buttons.LeftShoulder) || CheckGamepad2(Buttons.LeftTrigger) || CheckGamepad2(Buttons.A) || CheckGamepad2(Buttons.RightTrigger) || CheckGamepad2(Buttons.RightShoulder);
             if ((CheckGamepad2(Buttons.LeftShoulder) && LaserAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 6) 
                 || (CheckGamepad2(Buttons.LeftTrigger) && LaserAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 6) 
                 || (CheckGamepad2(Buttons.A) && LaserAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 6) 
@@ -1133,7 +1134,7 @@ namespace BAH
                     }
                     lasertimer = 0;
                 }
-                if (ms.LeftButton == ButtonState.Released && laserstage >= 1)
+                if (ms.LeftButton == ButtonState.Released && !gamepadFireHeld && laserstage >= 1)
                 {
                     currentFrame.X = 0;
                     savelaserstage = laserstage;
@@ -1145,7 +1146,7 @@ namespace BAH
                     laserstage = 0;
                 }
 
-                if (ms.LeftButton == ButtonState.Released) //Reset laser building if not finished
+                if (ms.LeftButton == ButtonState.Released && !gamepadFireHeld) //Reset laser building if not finished
                 {
                     currentFrame.X = 0;
                     lasertimer = 0;
@@ -1177,7 +1178,7 @@ namespace BAH
                        }
                    }
                 }
-                if (Fps <= 15 && ms.LeftButton == ButtonState.Pressed) //Shoot
+                if (Fps <= 15 && (ms.LeftButton == ButtonState.Pressed || gamepadFireHeld)) //Shoot
                 {
                     Fps += 20;
 
@@ -1185,7 +1186,7 @@ namespace BAH
 
             }
 
-            if (ms.LeftButton == ButtonState.Released)
+            if (ms.LeftButton == ButtonState.Released && !gamepadFireHeld)
             {
                 if (Fps > 0)
                 {

@@ -50,6 +50,9 @@ namespace BertilHunter.Tests
             Die();
             Bertil.Score = 500;
             Bertil.Coins = 300;
+            Upgrades upgrades = Game.upgrades;
+            upgrades.nextLevelFlame = upgrades.nextLevelCannon = upgrades.nextLevelLaser = upgrades.nextLevelMini = 2;
+            upgrades.nextLevelMiniCost = 32000;
             Type("Bo");
             Press(Keys.Enter);
             Press(Keys.Enter);
@@ -61,6 +64,8 @@ namespace BertilHunter.Tests
             Assert.Equal(100, Bertil.Health);
             Assert.True(Bertil.newWave);
             Assert.False(Game.TypeInName);
+            Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { upgrades.nextLevelFlame, upgrades.nextLevelCannon, upgrades.nextLevelLaser, upgrades.nextLevelMini });
+            Assert.Equal(20000, upgrades.nextLevelMiniCost);
         }
 
         [Fact]
@@ -80,6 +85,38 @@ namespace BertilHunter.Tests
             Assert.Equal(new[] { "7", "6" }, Waves[..2]);
             Press(Keys.Escape);
             Assert.Equal(Core.GameState.Main, Core.gamestate);
+        }
+
+        [Fact]
+        public void AnUnreachableOrWrongAnsweringServerShowsAnEmptyTableAndTheTableReturnsWithTheServer()
+        {
+            var setting = typeof(Core).Assembly.GetType("BAH.Settings").GetField("HighscoreServer");
+            string address = (string)setting.GetValue(null);
+            new HighscoreDB().sendScore("BertilTable", "1", "Back", "2", 777777);
+            ToMainMenu();
+            Press(Keys.Right);
+            Press(Keys.Right);
+            try
+            {
+                // no server at all, then a page that answers without the table's SERVER_ prefix
+                foreach (string server in new[] { "http://127.0.0.1:1/score/", address + "newscore.php?" })
+                {
+                    setting.SetValue(null, server);
+                    Press(Keys.Enter);
+                    Frames(2);
+                    Assert.Equal(Core.GameState.Highscore, Core.gamestate);
+                    Assert.All(Names, name => Assert.Equal("", name));
+                    Assert.All(Waves, wave => Assert.Equal("", wave));
+                    Press(Keys.Escape);
+                }
+            }
+            finally
+            {
+                setting.SetValue(null, address);
+            }
+            Press(Keys.Enter);
+            Frames(2);
+            Assert.Contains("Back", Names);
         }
     }
 

@@ -49,6 +49,8 @@ namespace BertilHunter.Tests
             Assert.True(Game.BossFight);
             object pipebeard = Field<object>(Game, "PipeBeard");
             Assert.True(Field<Vector2>(pipebeard, "Position").Y < 0);
+            Rectangle hitbox = (Rectangle)pipebeard.GetType().GetMethod("Hitbox").Invoke(pipebeard, null);
+            Assert.Equal(Field<Vector2>(pipebeard, "Position").ToPoint(), hitbox.Center); // around the sprite, drawn centred
             Until(() => !Game.PipeBeardEntering, 300);
             Assert.Equal(200, Field<Vector2>(pipebeard, "Position").Y);
 

@@ -125,6 +125,14 @@ namespace BAH
             nextLevelTurretCost = 6000;
             nextLevelGrenade = 1;
             nextLevelGrenadeCost = 8000;
+            nextLevelFlame = 1;
+            nextLevelFlameCost = 15000;
+            nextLevelCannon = 1;
+            nextLevelCannonCost = 7500;
+            nextLevelLaser = 1;
+            nextLevelLaserCost = 8000;
+            nextLevelMini = 1;
+            nextLevelMiniCost = 20000;
             buttonList.Clear();
             buttonList2.Clear();
             buttonList.Add("Upgrade rifle");

@@ -34,7 +34,7 @@ namespace BAH
 
         public Rectangle Hitbox()
         {
-            return new Rectangle((int)Position.X / 2 + Texture.Width / 4, (int)Position.Y / 2, Texture.Width / 2, Texture.Height / 2); 
+            return new Rectangle((int)Position.X - Texture.Width / 4, (int)Position.Y - Texture.Height / 4, Texture.Width / 2, Texture.Height / 2); 
         }
 
         public bool Hurt = false;
