@@ -54,8 +54,8 @@ namespace BAH
             PercentageOfHealth =Health/MaxHealth;
             if (Hurt)
             {
-                color.B = (byte)((float)255*(float)PercentageOfHealth);
-                color.G = (byte)((float)255 * (float)PercentageOfHealth);
+                color.B = (byte)(255 * PercentageOfHealth);
+                color.G = (byte)(255 * PercentageOfHealth);
                 Hurt = false;
             }
 

@@ -663,7 +663,7 @@ namespace BAH
                                     frameSize = new Point(15, 15),
                                     totalFrames = new Point(1, 1),
                                     Texture = TurretBulletTex,
-                                    Angle = MathHelper.ToRadians(MathHelper.ToDegrees(BertilsTurret.Angle)),
+                                    Angle = BertilsTurret.Angle,
                                     Direction = new Vector2((float)Math.Cos(MathHelper.ToRadians(MathHelper.ToDegrees(BertilsTurret.Angle) + 90)), (float)Math.Sin(MathHelper.ToRadians(MathHelper.ToDegrees(BertilsTurret.Angle) + 90))),
                                     Position = new Vector2((float)Math.Cos(BertilsTurret.Angle), (float)Math.Sin(BertilsTurret.Angle)) + BertilsTurret.Position,
                                     Speed = Bertil.Speed + 5,
@@ -898,7 +898,7 @@ namespace BAH
                                         frameSize = new Point(23, 23),
                                         totalFrames = new Point(1, 1),
                                         Texture = AlienBulletUpgTex,
-                                        Angle = MathHelper.ToRadians(MathHelper.ToDegrees(ShootingAlien[i].Angle)),
+                                        Angle = ShootingAlien[i].Angle,
                                         Direction = new Vector2((float)Math.Cos(MathHelper.ToRadians(MathHelper.ToDegrees(ShootingAlien[i].Angle) + 90)), (float)Math.Sin(MathHelper.ToRadians(MathHelper.ToDegrees(ShootingAlien[i].Angle) + 90))),
                                         Position = new Vector2((float)(25 * Math.Cos(ShootingAlien[i].Angle)), (float)(25 * Math.Sin(ShootingAlien[i].Angle))) + ShootingAlien[i].Position,
                                         Speed = Bertil.Speed + 2,
@@ -914,7 +914,7 @@ namespace BAH
                                         frameSize = new Point(23, 23),
                                         totalFrames = new Point(1, 1),
                                         Texture = AlienBulletTex,
-                                        Angle = MathHelper.ToRadians(MathHelper.ToDegrees(ShootingAlien[i].Angle)),
+                                        Angle = ShootingAlien[i].Angle,
                                         Direction = new Vector2((float)Math.Cos(MathHelper.ToRadians(MathHelper.ToDegrees(ShootingAlien[i].Angle) + 90)), (float)Math.Sin(MathHelper.ToRadians(MathHelper.ToDegrees(ShootingAlien[i].Angle) + 90))),
                                         Position = new Vector2((float)(25 * Math.Cos(ShootingAlien[i].Angle)), (float)(25 * Math.Sin(ShootingAlien[i].Angle))) + ShootingAlien[i].Position,
                                         Speed = Bertil.Speed + 2,
@@ -1798,7 +1798,7 @@ namespace BAH
                                 {
 
                                     Texture = AlienTex,
-                                    Position = new Vector2((float)Settings.Randomizer.Next(455, 910), (float)-(200)),
+                                    Position = new Vector2(Settings.Randomizer.Next(455, 910), -200),
                                     CollisionRadius = 30,
                                     Speed = 1.5f,
                                     frameSize = new Point(75, 75),
@@ -1817,7 +1817,7 @@ namespace BAH
                             Retarded.Add(new Enemy(Bertil)
                             {
                                 Texture = RetardedAlien,
-                                Position = new Vector2((float)Settings.Randomizer.Next(455, 910), (float)-(200)),
+                                Position = new Vector2(Settings.Randomizer.Next(455, 910), -200),
                                 CollisionRadius = 60,
                                 Speed = 1.2f,
                                 frameSize = new Point(120, 120),
@@ -1840,7 +1840,7 @@ namespace BAH
                                     Zombie.Add(new Enemy(Bertil)
                                     {
                                         Texture = ZombieTex,
-                                        Position = new Vector2((float)Settings.Randomizer.Next(455, 910), (float)-(300)),
+                                        Position = new Vector2(Settings.Randomizer.Next(455, 910), -300),
                                         CollisionRadius = 64,
                                         Speed = 1f,
                                         frameSize = new Point(128, 128),
@@ -1862,7 +1862,7 @@ namespace BAH
                                 ShootingAlien.Add(new ShootingEnemy(Bertil)
                                 {
                                     Texture = ShootingEnemyTex,
-                                    Position = new Vector2((float)Settings.Randomizer.Next(455, 910), (float)-(200)),
+                                    Position = new Vector2(Settings.Randomizer.Next(455, 910), -200),
                                     CollisionRadius = 75,
                                     RangeRadius = 500,
                                     Speed = 0.5f,

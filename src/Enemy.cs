@@ -118,9 +118,9 @@ namespace BAH
         public virtual void Draw(SpriteBatch spriteBatch, float size)
         {
             if (Core.instance.GetBertil().FadeOut == false)
-                spriteBatch.Draw(Texture, Position, new Rectangle?(new Rectangle(frameSize.X * currentFrame.X, frameSize.Y * currentFrame.Y, frameSize.X, frameSize.Y)), color, Angle, new Vector2(frameSize.X / 2, frameSize.Y / 2), size, SpriteEffects.FlipVertically, 0f);
+                spriteBatch.Draw(Texture, Position, new Rectangle(frameSize.X * currentFrame.X, frameSize.Y * currentFrame.Y, frameSize.X, frameSize.Y), color, Angle, new Vector2(frameSize.X / 2, frameSize.Y / 2), size, SpriteEffects.FlipVertically, 0f);
             if (Core.instance.GetBertil().FadeOut == true)
-            spriteBatch.Draw(Texture, Position, new Rectangle?(new Rectangle(frameSize.X * currentFrame.X, frameSize.Y * currentFrame.Y, frameSize.X, frameSize.Y)), Core.instance.GetBertil().FadeOutColor, Angle, new Vector2(frameSize.X / 2, frameSize.Y / 2), size, SpriteEffects.FlipVertically, 0f);
+            spriteBatch.Draw(Texture, Position, new Rectangle(frameSize.X * currentFrame.X, frameSize.Y * currentFrame.Y, frameSize.X, frameSize.Y), Core.instance.GetBertil().FadeOutColor, Angle, new Vector2(frameSize.X / 2, frameSize.Y / 2), size, SpriteEffects.FlipVertically, 0f);
         }
     }
 }

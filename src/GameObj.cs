@@ -15,7 +15,7 @@ namespace BAH
 
         public bool IsInRange(MovingGameObj CollidingObj)
         {
-            return (float)(CollidingObj.Position - Position).Length()
+            return (CollidingObj.Position - Position).Length()
                    < CollidingObj.CollisionRadius + RangeRadius;
         }
 
@@ -27,7 +27,7 @@ namespace BAH
             }
             set
             {
-                rangeRadius = (float)Math.Max(value, 1.0f);
+                rangeRadius = Math.Max(value, 1.0f);
             }
         }
 

@@ -49,7 +49,7 @@ namespace BAH
         public void Reset()
         {
             level = nextgamestate;
-            color.A = (byte)255;
+            color.A = 255;
             ControlTimer = 100;
         }
 

@@ -25,7 +25,7 @@ namespace BAH
             }
             set
             {
-                radius = (float)Math.Max(value, 1.0f);
+                radius = Math.Max(value, 1.0f);
             }
         }
 
@@ -38,14 +38,14 @@ namespace BAH
             }
             set
             {
-                frameLength = (float)Math.Max(1.0f / (float)value, 0.01f);
+                frameLength = Math.Max(1.0f / value, 0.01f);
             }
         }
 
 
         public bool AreColliding(MovingGameObj CollidingObj)
         {
-            return (float)(CollidingObj.Position - Position).Length()
+            return (CollidingObj.Position - Position).Length()
                    < CollidingObj.CollisionRadius + CollisionRadius;
         }
 

@@ -217,7 +217,7 @@ namespace BAH
             get { return radius; }
             set
             {
-                radius = (float)Math.Max(value, 1);
+                radius = Math.Max(value, 1);
             }
         }
 

@@ -26,7 +26,7 @@ namespace BAH
         public float CollisionRadius
         {
             get { return radius; }
-            set { radius = (float)Math.Max(value, 1f); }
+            set { radius = Math.Max(value, 1f); }
         }
 
         public bool AreColliding(MovingGameObj CollidingObj)
@@ -39,7 +39,7 @@ namespace BAH
         public int Fps
         {
             get { return (int)(1.0f / frameLength); }
-            set { frameLength = (float)Math.Max(1.0f / value, 0.01f); }
+            set { frameLength = Math.Max(1.0f / value, 0.01f); }
         }
 
 

@@ -402,7 +402,7 @@ namespace BAH
             {
                 spriteBatch.DrawString(Core.Scorefont, name[i], new Vector2(338, 87 + (Core.Scorefont.LineSpacing + 6) * i), Color.White);
                 spriteBatch.DrawString(Core.Scorefont, points[i].ToString(), new Vector2(565, 87 + (Core.Scorefont.LineSpacing + 6) * i), Color.White);
-                spriteBatch.DrawString(Core.Scorefont, wave[i].ToString(), new Vector2(865, 87 + (Core.Scorefont.LineSpacing + 6) * i), Color.White);
+                spriteBatch.DrawString(Core.Scorefont, wave[i], new Vector2(865, 87 + (Core.Scorefont.LineSpacing + 6) * i), Color.White);
             }
             if (isControllerConnected == false)
             {

@@ -12,7 +12,7 @@ namespace BAH
         public float RangeRadius
         {
             get { return rangeRadius; }
-            set { rangeRadius = (float)Math.Max(value,1f); }
+            set { rangeRadius = Math.Max(value,1f); }
         }
 
         public int KilledScore;
