@@ -163,7 +163,6 @@ namespace BAH
 
         public void Draw(SpriteBatch spriteBatch)
         {
-            int rowstarthigh = 30;
             spriteBatch.DrawString(AboutFontBig, "Code: ", new Vector2(20, 10), Color.Coral);
             spriteBatch.DrawString(AboutFontSmall, "Jamie Doe",
                 new Vector2(30, 60), Color.LightCoral);

@@ -946,7 +946,6 @@ namespace BAH
 
                             if (Flame[i].IsInRange(Bertil) && Flame[i].Speed <= 0)
                             {
-                                Vector2 direction = Vector2.Normalize(Bertil.Position - Flame[i].Position);
                                 if (Flame[i].Position.X > Bertil.Position.X)
                                 {
                                     Flame[i].Direction.X = 0.5f;
@@ -1916,7 +1915,6 @@ namespace BAH
                     {
                         if (BertilsTurret.IsInRange(BertilsTurret.target))
                         {
-                            Vector2 direction = Vector2.Normalize(BertilsTurret.target.Position - BertilsTurret.Position);
                             BertilsTurret.IsFiring = true;
                         }
                     }
@@ -2071,7 +2069,6 @@ namespace BAH
                         {
                             if (Bertil.AreColliding(Retarded[f]))
                             {
-                                Vector2 direction = Vector2.Normalize(Retarded[f].Position - Bertil.Position);
                                 
                                 Retarded[f].Speed = 0;
                                 if (Retarded[f].damagetimer == 0)
@@ -2137,7 +2134,6 @@ namespace BAH
                         {
                             if (Bertil.AreColliding(Alien[f]))
                             {
-                                Vector2 direction = Vector2.Normalize(Alien[f].Position - Bertil.Position);
                                 Alien[f].Speed = 0;
                                 if (Alien[f].damagetimer == 0)
                                 {
@@ -2326,7 +2322,6 @@ namespace BAH
                         {
                             if (Bertil.AreColliding(Zombie[f]))
                             {
-                                Vector2 direction = Vector2.Normalize(Zombie[f].Position - Bertil.Position);
                                 Zombie[f].Speed = 0;
                                 if (Zombie[f].damagetimer == 0)
                                 {
@@ -2472,7 +2467,6 @@ namespace BAH
                             {
                                 if (ShootingAlien[i].Position.Y > 0)
                                 {
-                                    Vector2 direction = Vector2.Normalize(Bertil.Position - ShootingAlien[i].Position);
                                     ShootingAlien[i].Speed = 0;
                                     ShootingAlien[i].IsFiring = true;
                                 }
@@ -2482,7 +2476,6 @@ namespace BAH
                         {
                             if (Bertil.AreColliding(ShootingAlien[f]))
                             {
-                                Vector2 direction = Vector2.Normalize(ShootingAlien[f].Position - Bertil.Position);
                                 ShootingAlien[f].Speed = 0;
                             }
                         }

@@ -183,7 +183,6 @@ namespace BAH
 
         public void Draw(SpriteBatch spriteBatch)
         {
-            int lineSpace = 30;
 
             
 

@@ -292,7 +292,6 @@ namespace BAH
         public void Reset() //Resets Player stats
         {
             HurtColor = new Color(255,255,255);
-            Random random = new Random();
             Position = new Vector2(683, 692); 
             Angle = 0;
             Health = MaxHealth; //Sets Health back to full

@@ -8,10 +8,8 @@ using System.IO;
 using System.Text.RegularExpressions;
 
 
-using System;
 using System.Linq;
 using System.Net;
-using System.IO;
 using System.Text;
 using System.Security.Cryptography;
 
@@ -28,8 +26,7 @@ namespace BAH
             string _resultString = null;
             WebRequest _req = WebRequest.Create(_URI);
             _req.Method = "POST";
-            string _postData = _postString;
-            byte[] _rawPostData = Encoding.UTF8.GetBytes(_postData);
+            byte[] _rawPostData = Encoding.UTF8.GetBytes(_postString);
 
             // set content type so php can get the POST
             _req.ContentType = "application/x-www-form-urlencoded";
@@ -130,8 +127,7 @@ namespace BAH
                                  "&Hash=" + hashString(_hashInput);
 
 
-            string _resultString = null;
-            _resultString = webPost(Settings.HighscoreServer + "newscore.php", _postString);
+            string _resultString = webPost(Settings.HighscoreServer + "newscore.php", _postString);
 
             if (_resultString == null)
                 return null;
