@@ -96,7 +96,7 @@ namespace BAH
         KeyboardState lastKeyboardState;
         #endregion
 
-        #region Input 2
+        #region Name entry
         public Texture2D HighscoreBackground;
         public bool TypeInName = false;
         public string text = "";
@@ -197,7 +197,7 @@ namespace BAH
 
         public static SpriteFont BiggerUpgradeFont;
 
-        private About aboot;
+        private About about;
 
         #endregion
 
@@ -226,7 +226,7 @@ namespace BAH
 
         public Color KillMessageColor;
         
-        #region F2 Input
+        #region FPS counter
         
         private int _total_frames = 0;
         private float _elapsed_time = 0.0f;
@@ -376,7 +376,7 @@ namespace BAH
             AchievementFont = Content.Load<SpriteFont>("Material/Fonts/AchievementFont");
             scoreclass = new Score();
             upgrades = new Upgrades();
-            aboot = new About();
+            about = new About();
             Main = new MainMenu();
             pause = new Pause();
             gameover = new GameOver();
@@ -444,7 +444,7 @@ namespace BAH
             ZombieTex = Content.Load<Texture2D>("Material/Graphics/Zombie");
             ZombieDies = Content.Load<SoundEffect>("Material/Soundeffects/ZombieDeath");
             upgrades.LoadContent(Content);
-            aboot.LoadContent(Content);
+            about.LoadContent(Content);
             TurretTornTex = Content.Load<Texture2D>("Material/Graphics/TurretTorn");
             TurretStativTex = Content.Load<Texture2D>("Material/Graphics/TurretStativ");
             ZombieUpgTex = Content.Load<Texture2D>("Material/Graphics/ZombieUpg");
@@ -540,7 +540,7 @@ namespace BAH
             }
             #endregion
             
-            #region F2 Input
+            #region FPS counter
             _elapsed_time += (float)gameTime.ElapsedGameTime.TotalMilliseconds;
             if (_elapsed_time >= 1000.0f)
             {
@@ -562,7 +562,7 @@ namespace BAH
             switch (gamestate)
             {
                 case GameState.About:
-                    aboot.Update(gameTime);
+                    about.Update(gameTime);
                     scrolling.Update(gameTime);
                     break;
                 case GameState.Lobby:
@@ -645,7 +645,7 @@ namespace BAH
                     scrolling.Update(gameTime);
                     #endregion
 
-                    #region HUD
+                    #region Player, shots and hits
                     Bertil.Update(gameTime);
                     for (int i = 0; i < ShootingAlien.Count; i++) ShootingAlien[i].Update(gameTime);
                     for (int i = 0; i < Retarded.Count; i++) Retarded[i].Update(gameTime);
@@ -2482,7 +2482,7 @@ namespace BAH
                     }
                     #endregion
                     
-                    #region LowHealthMusic
+                    #region Death and start over
                     
                     if (Bertil.Health <= 0)
                     {
@@ -2541,7 +2541,7 @@ namespace BAH
                     
                     
                     #endregion
-                    #region Log
+                    #region Turret target reset
                     if (TurretExist == true) BertilsTurret.distance = 10000;
                     #endregion
                     break;
@@ -2813,7 +2813,7 @@ namespace BAH
                     break;
                     case GameState.About:
                     scrolling.Draw(spriteBatch);
-                    aboot.Draw(spriteBatch);
+                    about.Draw(spriteBatch);
 
                     break;
                 case GameState.Lobby:

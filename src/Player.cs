@@ -991,11 +991,11 @@ namespace BAH
                 }
             }
             //################## Shoot event ######################
-         if ((CheckGamepad2(Buttons.LeftShoulder) && RifleAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 1)
-                || (CheckGamepad2(Buttons.LeftTrigger) && RifleAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 1) 
-                || (CheckGamepad2(Buttons.A) && RifleAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 1) 
-                || (CheckGamepad2(Buttons.RightTrigger) && RifleAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 1) 
-                || (CheckGamepad2(Buttons.RightShoulder) && RifleAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 1) 
+         if ((CheckGamepadHeld(Buttons.LeftShoulder) && RifleAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 1)
+                || (CheckGamepadHeld(Buttons.LeftTrigger) && RifleAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 1) 
+                || (CheckGamepadHeld(Buttons.A) && RifleAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 1) 
+                || (CheckGamepadHeld(Buttons.RightTrigger) && RifleAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 1) 
+                || (CheckGamepadHeld(Buttons.RightShoulder) && RifleAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 1) 
                 || (ms.LeftButton == ButtonState.Pressed && RifleAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 1))
             {
                 FireTimer -= 100;
@@ -1021,11 +1021,11 @@ namespace BAH
                     BulletStrenght = 500;
                 }
             }
-            if ((CheckGamepad2(Buttons.LeftShoulder) && ShotgunAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 2) 
-                || (CheckGamepad2(Buttons.LeftTrigger) && ShotgunAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 2) 
-                || (CheckGamepad2(Buttons.A) && ShotgunAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 2) 
-                || (CheckGamepad2(Buttons.RightTrigger) && ShotgunAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 2) 
-                || (CheckGamepad2(Buttons.RightShoulder) && ShotgunAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 2) 
+            if ((CheckGamepadHeld(Buttons.LeftShoulder) && ShotgunAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 2) 
+                || (CheckGamepadHeld(Buttons.LeftTrigger) && ShotgunAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 2) 
+                || (CheckGamepadHeld(Buttons.A) && ShotgunAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 2) 
+                || (CheckGamepadHeld(Buttons.RightTrigger) && ShotgunAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 2) 
+                || (CheckGamepadHeld(Buttons.RightShoulder) && ShotgunAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 2) 
                 || (ms.LeftButton == ButtonState.Pressed && ShotgunAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 2))
             {
                 FireTimer -= 100;
@@ -1051,11 +1051,11 @@ namespace BAH
                 }
             }
 
-            if ((CheckGamepad2(Buttons.LeftShoulder) && FlameAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 3) 
-                || (CheckGamepad2(Buttons.LeftTrigger) && FlameAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 3) 
-                || (CheckGamepad2(Buttons.A) && FlameAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 3) 
-                || (CheckGamepad2(Buttons.RightTrigger) && FlameAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 3) 
-                || (CheckGamepad2(Buttons.RightShoulder) && FlameAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 3) 
+            if ((CheckGamepadHeld(Buttons.LeftShoulder) && FlameAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 3) 
+                || (CheckGamepadHeld(Buttons.LeftTrigger) && FlameAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 3) 
+                || (CheckGamepadHeld(Buttons.A) && FlameAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 3) 
+                || (CheckGamepadHeld(Buttons.RightTrigger) && FlameAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 3) 
+                || (CheckGamepadHeld(Buttons.RightShoulder) && FlameAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 3) 
                 || (ms.LeftButton == ButtonState.Pressed && FlameAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 3))
             {
                 if (!FlameReloading)
@@ -1067,11 +1067,11 @@ namespace BAH
                 }
             }
 
-            if ((CheckGamepad2(Buttons.LeftShoulder) && GrenadeLauncherAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 4) 
-                || (CheckGamepad2(Buttons.LeftTrigger) && GrenadeLauncherAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 4) 
-                || (CheckGamepad2(Buttons.A) && GrenadeLauncherAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 4) 
-                || (CheckGamepad2(Buttons.RightTrigger) && GrenadeLauncherAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 4) 
-                || (CheckGamepad2(Buttons.RightShoulder) && GrenadeLauncherAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 4) 
+            if ((CheckGamepadHeld(Buttons.LeftShoulder) && GrenadeLauncherAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 4) 
+                || (CheckGamepadHeld(Buttons.LeftTrigger) && GrenadeLauncherAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 4) 
+                || (CheckGamepadHeld(Buttons.A) && GrenadeLauncherAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 4) 
+                || (CheckGamepadHeld(Buttons.RightTrigger) && GrenadeLauncherAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 4) 
+                || (CheckGamepadHeld(Buttons.RightShoulder) && GrenadeLauncherAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 4) 
                 || (ms.LeftButton == ButtonState.Pressed && GrenadeLauncherAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 4))
             {//Shoot
                 if (!GrenadeLauncherReloading)
@@ -1083,11 +1083,11 @@ namespace BAH
                 }
             }
 
-            if ((CheckGamepad2(Buttons.LeftShoulder) && CannonAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 5) 
-                || (CheckGamepad2(Buttons.LeftTrigger) && CannonAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 5) 
-                || (CheckGamepad2(Buttons.A) && CannonAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 5) 
-                || (CheckGamepad2(Buttons.RightTrigger) && CannonAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 5) 
-                || (CheckGamepad2(Buttons.RightShoulder) && CannonAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 5) 
+            if ((CheckGamepadHeld(Buttons.LeftShoulder) && CannonAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 5) 
+                || (CheckGamepadHeld(Buttons.LeftTrigger) && CannonAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 5) 
+                || (CheckGamepadHeld(Buttons.A) && CannonAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 5) 
+                || (CheckGamepadHeld(Buttons.RightTrigger) && CannonAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 5) 
+                || (CheckGamepadHeld(Buttons.RightShoulder) && CannonAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 5) 
                 || (ms.LeftButton == ButtonState.Pressed && CannonAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 5)) //Shoot
             {
                FireTimer -= 150;
@@ -1111,12 +1111,12 @@ namespace BAH
                 }
             }
 
-            bool gamepadFireHeld = CheckGamepad2(Buttons.LeftShoulder) || CheckGamepad2(Buttons.LeftTrigger) || CheckGamepad2(Buttons.A) || CheckGamepad2(Buttons.RightTrigger) || CheckGamepad2(Buttons.RightShoulder);
-            if ((CheckGamepad2(Buttons.LeftShoulder) && LaserAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 6) 
-                || (CheckGamepad2(Buttons.LeftTrigger) && LaserAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 6) 
-                || (CheckGamepad2(Buttons.A) && LaserAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 6) 
-                || (CheckGamepad2(Buttons.RightTrigger) && LaserAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 6) 
-                || (CheckGamepad2(Buttons.RightShoulder) && LaserAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 6) 
+            bool gamepadFireHeld = CheckGamepadHeld(Buttons.LeftShoulder) || CheckGamepadHeld(Buttons.LeftTrigger) || CheckGamepadHeld(Buttons.A) || CheckGamepadHeld(Buttons.RightTrigger) || CheckGamepadHeld(Buttons.RightShoulder);
+            if ((CheckGamepadHeld(Buttons.LeftShoulder) && LaserAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 6) 
+                || (CheckGamepadHeld(Buttons.LeftTrigger) && LaserAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 6) 
+                || (CheckGamepadHeld(Buttons.A) && LaserAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 6) 
+                || (CheckGamepadHeld(Buttons.RightTrigger) && LaserAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 6) 
+                || (CheckGamepadHeld(Buttons.RightShoulder) && LaserAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 6) 
                 || (ms.LeftButton == ButtonState.Pressed && LaserAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 6))
             {//Shoot
                 laserbuilding = true;
@@ -1153,11 +1153,11 @@ namespace BAH
                 }
             }
 
-            if ((CheckGamepad2(Buttons.LeftShoulder) && MiniAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 7) 
-                || (CheckGamepad2(Buttons.LeftTrigger) && MiniAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 7) 
-                || (CheckGamepad2(Buttons.A) && MiniAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 7) 
-                || (CheckGamepad2(Buttons.RightTrigger) && MiniAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 7) 
-                || (CheckGamepad2(Buttons.RightShoulder) && MiniAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 7) 
+            if ((CheckGamepadHeld(Buttons.LeftShoulder) && MiniAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 7) 
+                || (CheckGamepadHeld(Buttons.LeftTrigger) && MiniAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 7) 
+                || (CheckGamepadHeld(Buttons.A) && MiniAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 7) 
+                || (CheckGamepadHeld(Buttons.RightTrigger) && MiniAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 7) 
+                || (CheckGamepadHeld(Buttons.RightShoulder) && MiniAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 7) 
                 || (ms.LeftButton == ButtonState.Pressed && MiniAmmo >= 1 && WaveInProgress == true && EquippedWeapon == 7))
             {
                 startmini = true;
@@ -1307,7 +1307,7 @@ namespace BAH
             return gamepad.IsButtonDown(buttons) && prevGamepad.IsButtonUp(buttons);
         }
 
-        public bool CheckGamepad2(Buttons buttons) 
+        public bool CheckGamepadHeld(Buttons buttons) 
         {
             return gamepad.IsButtonDown(buttons);
         }

@@ -41,7 +41,7 @@ namespace BAH
             Power -= 7.5f;
             base.Update(gameTime);
         }
-        public virtual void Draw(SpriteBatch spriteBatch, Color KillMessageColor, float size)
+        public virtual void Draw(SpriteBatch spriteBatch, Color fadeOutColor, float size)
         {
             Size = size;
             if(flame == false)

@@ -633,7 +633,7 @@ namespace BAH
 
         public void Draw(SpriteBatch spriteBatch)
         {
-            int a = 30;
+            int space = 30;
             spriteBatch.Draw(Background, BackgroundPos, Color.White);
             
             for (int i = 0; i == 0; i++)
@@ -642,7 +642,7 @@ namespace BAH
                 if (i == selected)
                     newColor = Color.DarkOrange;
                 else { newColor = Color.White; }
-                spriteBatch.DrawString(UpgradeFont, buttonList[0], new Vector2(Page1XPos, 120 - UpgradeFont.LineSpacing * buttonList.Count / 2 + (UpgradeFont.LineSpacing + a) * i), newColor);
+                spriteBatch.DrawString(UpgradeFont, buttonList[0], new Vector2(Page1XPos, 120 - UpgradeFont.LineSpacing * buttonList.Count / 2 + (UpgradeFont.LineSpacing + space) * i), newColor);
             }
             spriteBatch.DrawString(InfoFont, RifleText, new Vector2(Page1XPos, 130 - UpgradeFont.LineSpacing * buttonList.Count / 2 + 40), Color.White);
             spriteBatch.DrawString(InfoFont, "25 % more damage, 25 % more plasma capacity", new Vector2(Page1XPos, 130 - UpgradeFont.LineSpacing * buttonList.Count / 2 + 65), Color.White);
@@ -653,7 +653,7 @@ namespace BAH
                 if (i == selected)
                     newColor = Color.DarkOrange;
                 else { newColor = Color.White; }
-                spriteBatch.DrawString(UpgradeFont, buttonList[1], new Vector2(Page1XPos, 220 - UpgradeFont.LineSpacing * buttonList.Count / 2 + (UpgradeFont.LineSpacing + a) * i), newColor);
+                spriteBatch.DrawString(UpgradeFont, buttonList[1], new Vector2(Page1XPos, 220 - UpgradeFont.LineSpacing * buttonList.Count / 2 + (UpgradeFont.LineSpacing + space) * i), newColor);
             }
             spriteBatch.DrawString(InfoFont, ShotgunText, new Vector2(Page1XPos, 300 - UpgradeFont.LineSpacing * buttonList.Count / 2 + 40), Color.White);
             spriteBatch.DrawString(InfoFont, "30 % more damage, 10 % more plasma capacity", new Vector2(Page1XPos, 300 - UpgradeFont.LineSpacing * buttonList.Count / 2 + 65), Color.White);
@@ -664,7 +664,7 @@ namespace BAH
                 if (i == selected)
                     newColor = Color.DarkOrange;
                 else { newColor = Color.White; }
-                spriteBatch.DrawString(UpgradeFont, buttonList[2], new Vector2(Page1XPos, 300 - UpgradeFont.LineSpacing * buttonList.Count / 2 + (UpgradeFont.LineSpacing + a) * i), newColor);
+                spriteBatch.DrawString(UpgradeFont, buttonList[2], new Vector2(Page1XPos, 300 - UpgradeFont.LineSpacing * buttonList.Count / 2 + (UpgradeFont.LineSpacing + space) * i), newColor);
             }
             spriteBatch.DrawString(InfoFont, ArmorText, new Vector2(Page1XPos, 440 - UpgradeFont.LineSpacing * buttonList.Count / 2 + 40), Color.White);
             spriteBatch.DrawString(InfoFont, "25 % more armor", new Vector2(Page1XPos, 440 - UpgradeFont.LineSpacing * buttonList.Count / 2 + 65), Color.White);
@@ -675,7 +675,7 @@ namespace BAH
                 if (i == selected)
                     newColor = Color.DarkOrange;
                 else { newColor = Color.White; }
-                spriteBatch.DrawString(UpgradeFont, buttonList[3], new Vector2(Page1XPos, 380 - UpgradeFont.LineSpacing * buttonList.Count / 2 + (UpgradeFont.LineSpacing + a) * i), newColor);
+                spriteBatch.DrawString(UpgradeFont, buttonList[3], new Vector2(Page1XPos, 380 - UpgradeFont.LineSpacing * buttonList.Count / 2 + (UpgradeFont.LineSpacing + space) * i), newColor);
             }
             spriteBatch.DrawString(InfoFont, TurretText, new Vector2(Page1XPos, 590 - UpgradeFont.LineSpacing * buttonList.Count / 2 + 40), Color.White);
             spriteBatch.DrawString(InfoFont, "15 % attack speed increase, 10 % more damage", new Vector2(Page1XPos, 590 - UpgradeFont.LineSpacing * buttonList.Count / 2 + 65), Color.White);
@@ -686,7 +686,7 @@ namespace BAH
                 if (i == selected)
                     newColor = Color.DarkOrange;
                 else { newColor = Color.White; }
-                spriteBatch.DrawString(UpgradeFont, buttonList2[0], new Vector2(Page2XPos, 120 - UpgradeFont.LineSpacing * buttonList2.Count / 2 + (UpgradeFont.LineSpacing + a) * i), newColor);
+                spriteBatch.DrawString(UpgradeFont, buttonList2[0], new Vector2(Page2XPos, 120 - UpgradeFont.LineSpacing * buttonList2.Count / 2 + (UpgradeFont.LineSpacing + space) * i), newColor);
             }
             spriteBatch.DrawString(InfoFont, FlameText, new Vector2(Page2XPos, 130 - UpgradeFont.LineSpacing * buttonList2.Count / 2 + 40), Color.White);
             spriteBatch.DrawString(InfoFont, "Plasmoid Electric Boomerang.\n 25 % more damage, 25 % more plasma capacity", new Vector2(Page2XPos, 130 - UpgradeFont.LineSpacing * buttonList2.Count / 2 + 65), Color.White);
@@ -697,7 +697,7 @@ namespace BAH
                 if (i == selected)
                     newColor = Color.DarkOrange;
                 else { newColor = Color.White; }
-                spriteBatch.DrawString(UpgradeFont, buttonList2[1], new Vector2(Page2XPos, 220 - UpgradeFont.LineSpacing * buttonList2.Count / 2 + (UpgradeFont.LineSpacing + a) * i), newColor);
+                spriteBatch.DrawString(UpgradeFont, buttonList2[1], new Vector2(Page2XPos, 220 - UpgradeFont.LineSpacing * buttonList2.Count / 2 + (UpgradeFont.LineSpacing + space) * i), newColor);
             }
             spriteBatch.DrawString(InfoFont, GrenadeText, new Vector2(Page2XPos, 300 - UpgradeFont.LineSpacing * buttonList2.Count / 2 + 40), Color.White);
             spriteBatch.DrawString(InfoFont, "30 % more damage, 10 % more plasma capacity", new Vector2(Page2XPos, 300 - UpgradeFont.LineSpacing * buttonList2.Count / 2 + 65), Color.White);
@@ -708,7 +708,7 @@ namespace BAH
                 if (i == selected)
                     newColor = Color.DarkOrange;
                 else { newColor = Color.White; }
-                spriteBatch.DrawString(UpgradeFont, buttonList2[2], new Vector2(Page2XPos, 300 - UpgradeFont.LineSpacing * buttonList2.Count / 2 + (UpgradeFont.LineSpacing + a) * i), newColor);
+                spriteBatch.DrawString(UpgradeFont, buttonList2[2], new Vector2(Page2XPos, 300 - UpgradeFont.LineSpacing * buttonList2.Count / 2 + (UpgradeFont.LineSpacing + space) * i), newColor);
             }
             spriteBatch.DrawString(InfoFont, CannonText, new Vector2(Page2XPos, 440 - UpgradeFont.LineSpacing * buttonList2.Count / 2 + 40), Color.White);
             spriteBatch.DrawString(InfoFont, "25 % more damage, 25 % more ammo", new Vector2(Page2XPos, 440 - UpgradeFont.LineSpacing * buttonList2.Count / 2 + 65), Color.White);
@@ -719,7 +719,7 @@ namespace BAH
                 if (i == selected)
                     newColor = Color.DarkOrange;
                 else { newColor = Color.White; }
-                spriteBatch.DrawString(UpgradeFont, buttonList2[3], new Vector2(Page2XPos, 380 - UpgradeFont.LineSpacing * buttonList2.Count / 2 + (UpgradeFont.LineSpacing + a) * i), newColor);
+                spriteBatch.DrawString(UpgradeFont, buttonList2[3], new Vector2(Page2XPos, 380 - UpgradeFont.LineSpacing * buttonList2.Count / 2 + (UpgradeFont.LineSpacing + space) * i), newColor);
             }
             spriteBatch.DrawString(InfoFont, LaserText, new Vector2(Page2XPos, 590 - UpgradeFont.LineSpacing * buttonList2.Count / 2 + 40), Color.White);
             spriteBatch.DrawString(InfoFont, "25 % more damage", new Vector2(Page2XPos, 590 - UpgradeFont.LineSpacing * buttonList2.Count / 2 + 65), Color.White);
@@ -730,7 +730,7 @@ namespace BAH
                 if (i == selected)
                     newColor = Color.DarkOrange;
                 else { newColor = Color.White; }
-                spriteBatch.DrawString(UpgradeFont, buttonList2[4], new Vector2(Page2XPos, 460 - UpgradeFont.LineSpacing * buttonList2.Count / 2 + (UpgradeFont.LineSpacing + a) * i), newColor);
+                spriteBatch.DrawString(UpgradeFont, buttonList2[4], new Vector2(Page2XPos, 460 - UpgradeFont.LineSpacing * buttonList2.Count / 2 + (UpgradeFont.LineSpacing + space) * i), newColor);
             }
             spriteBatch.DrawString(InfoFont, MiniText, new Vector2(Page2XPos, 740 - UpgradeFont.LineSpacing * buttonList2.Count / 2 + 40), Color.White);
             spriteBatch.DrawString(InfoFont, "25 % more damage, 25 % more ammo", new Vector2(Page2XPos, 740 - UpgradeFont.LineSpacing * buttonList2.Count / 2 + 65), Color.White);
