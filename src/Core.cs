@@ -381,7 +381,7 @@ namespace BAH
             pause = new Pause();
             gameover = new GameOver();
             randomSpeed = Settings.Randomizer.Next(1, 4);
-            scrolling = new Scrolling(Content.Load<Texture2D>("Material/Graphics/Scrolling1"), Content.Load<Texture2D>("Material/Graphics/Scrolling1"), Content.Load<Texture2D>("Material/Graphics/Stars"), Content.Load<Texture2D>("Material/Graphics/Stars"), new Rectangle(0, 0, 1366, 768), new Rectangle(0, 768, 1366, 768), new Rectangle(0, 0, 1366, 768), new Rectangle(0, 768, 1366, 768));
+            scrolling = new Scrolling(Content.Load<Texture2D>("Material/Graphics/Scrolling1"), Content.Load<Texture2D>("Material/Graphics/Scrolling1"), Content.Load<Texture2D>("Material/Graphics/Stars"), Content.Load<Texture2D>("Material/Graphics/Stars"), new Rectangle(0, 0, Settings.ScreenWidth, Settings.ScreenHeigth), new Rectangle(0, Settings.ScreenHeigth, Settings.ScreenWidth, Settings.ScreenHeigth), new Rectangle(0, 0, Settings.ScreenWidth, Settings.ScreenHeigth), new Rectangle(0, Settings.ScreenHeigth, Settings.ScreenWidth, Settings.ScreenHeigth));
             Intro.Initialize();
             HUDBigFont = Content.Load<SpriteFont>("Material/Fonts/HUDBigFont");
             MessageFont = Content.Load<SpriteFont>("Material/Fonts/MessageFont");

@@ -193,7 +193,7 @@ namespace BAH
 
             Color colors;
             int space = 30;
-            spriteBatch.Draw(Background, new Vector2(1366 / 2, 768 / 2), null, Color.White, rotation, new Vector2(Background.Width / 2, Background.Height / 2), scale, SpriteEffects.None, 0f);
+            spriteBatch.Draw(Background, new Vector2(Settings.ScreenWidth / 2, Settings.ScreenHeigth / 2), null, Color.White, rotation, new Vector2(Background.Width / 2, Background.Height / 2), scale, SpriteEffects.None, 0f);
 
             for (int i = 0; i < buttonList.Count; i++)
             {

@@ -58,7 +58,7 @@ namespace BAH
             fadingcolor = new Color(255,255,255);
             color = new Color(255, 255, 255);
             vid = Content.Load<Video>(uri);            
-            vidRectangle = new Rectangle(0, 0, 1366, 768);
+            vidRectangle = new Rectangle(0, 0, Settings.ScreenWidth, Settings.ScreenHeigth);
             vidPlayer = new VideoPlayer();
             KeyboardTx = Content.Load<Texture2D>("Material/Graphics/keyboard");
         }
