@@ -238,7 +238,7 @@ namespace BAH
 
         public Rectangle Hitbox()
         {
-            return new Rectangle((int)base.Position.X - this.frameSize.X / 2, (int)base.Position.Y - this.frameSize.Y / 2, this.frameSize.X, this.frameSize.Y);
+            return new Rectangle((int)Position.X - frameSize.X / 2, (int)Position.Y - frameSize.Y / 2, frameSize.X, frameSize.Y);
         }
 
 
@@ -396,7 +396,7 @@ namespace BAH
             if (timer >= frameLength)
             {
                 timer = .0f;
-                this.currentFrame.X = (this.currentFrame.X + 1) % totalFrames.X;
+                currentFrame.X = (currentFrame.X + 1) % totalFrames.X;
             }
             keyboard = Keyboard.GetState();
             gamepad = GamePad.GetState(PlayerIndex.One);
@@ -1216,7 +1216,7 @@ namespace BAH
             Position.Y = MathHelper.Clamp(Position.Y, 39, 720);
             if (Core.instance.BossFight)
             {
-                Position.Y = MathHelper.Clamp(this.Position.Y, 330f, 720f);
+                Position.Y = MathHelper.Clamp(Position.Y, 330f, 720f);
             }
             Direction.Y = 0;
             Direction.X = 0;
