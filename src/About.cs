@@ -67,8 +67,7 @@ namespace BAH
         public void Update(GameTime gameTime)
         {
 
-            if (gamepad1.IsConnected)
-                isControllerConnected = true;
+            isControllerConnected = gamepad1.IsConnected;
 
             #region PlayChosenSong
             if (MediaPlayer.State == MediaState.Stopped || MediaPlayer.State == MediaState.Paused)

@@ -17,7 +17,7 @@ namespace BAH
         float Attackchain = 1000;
 
         public float Damage = (0.5f * (Core.instance.GetBertil().Wave / 2));
-        public float Health = (2500+3*Core.instance.GetBertil().Wave);
+        public float Health = 2500 * Core.instance.GetBertil().Wave;
         public float BulletSpeed = 2;
         public bool LeftBigGun = false;
         public bool RightBigGun = false;
@@ -207,7 +207,7 @@ namespace BAH
                 RightSmallGun2 = true;
                 LeftSmallGun2 = true;
             }
-            else if (Attackchain == 540)
+            if (Attackchain == 540)
             {
                 RightSmallGun2 = true;
                 LeftSmallGun2 = true;
@@ -512,7 +512,7 @@ namespace BAH
             }
             if (Attackchain <= 0)
             {
-                Attackchain = 800;
+                Attackchain = 801;
             }
 
         }

@@ -527,7 +527,7 @@ namespace BAH
                 Messages[i].Update(gameTime);
                 if (Messages[i].MessageColor.R <= 90)
                 {
-                    Messages.RemoveAt(i);
+                    Messages.RemoveAt(i--);
                 }
             }
             for (int i = 0; i < AchievementMessages.Count; i++)
@@ -535,7 +535,7 @@ namespace BAH
                 AchievementMessages[i].Update(gameTime);
                 if (AchievementMessages[i].MessageColor.R <= 10 && AchievementMessages[i].FadeDown == true)
                 {
-                    AchievementMessages.RemoveAt(i);
+                    AchievementMessages.RemoveAt(i--);
                 }
             }
             #endregion
@@ -1711,12 +1711,12 @@ namespace BAH
                             if (BossGrenades[i].currentFrame.X == 2)
                             {
                                 Bertil.Hurt = true;
-                                if (Bertil.Armor > 1)
+                                if (Bertil.Armor >= 1)
                                 {
                                     Bertil.Health -= PipeBeard.Damage / 2;
                                     Bertil.Armor -= PipeBeard.Damage / 2;
                                 }
-                                if (Bertil.Armor < 0)
+                                if (Bertil.Armor <= 0)
                                 {
                                     Bertil.Health -= PipeBeard.Damage;
                                 }
@@ -2037,14 +2037,11 @@ namespace BAH
                         }
                         for (int f = 0; f < Alien.Count; f++)
                         {
-                            if (i != f)
+                            if (Retarded[i].AreColliding(Alien[f]))
                             {
-                                if (Retarded[i].AreColliding(Alien[f]))
-                                {
-                                    Alien[f].Speed = 0;
-                                    Vector2 direction = Vector2.Normalize(Alien[f].Position - Retarded[i].Position);
-                                    Retarded[i].Position = Alien[f].Position - direction * (Retarded[i].CollisionRadius + Alien[f].CollisionRadius); //Bounce lol
-                                }
+                                Alien[f].Speed = 0;
+                                Vector2 direction = Vector2.Normalize(Alien[f].Position - Retarded[i].Position);
+                                Retarded[i].Position = Alien[f].Position - direction * (Retarded[i].CollisionRadius + Alien[f].CollisionRadius); //Bounce lol
                             }
                         }
                         for (int f = 0; f < Zombie.Count; f++)
@@ -2501,6 +2498,7 @@ namespace BAH
                         Bertil.XPBonus = 1;
                         Flame.Clear();
                         BossBombs.Clear();
+                        BossGrenades.Clear();
                         if(TurretExist == true) GetBertilsTurret().IsFiring = false;
                         TurretExist = false;
                         WaveIsBoss = 1;

@@ -160,7 +160,8 @@ namespace BAH
         public bool CheckGamepad(Buttons buttons)
         {
             return
-                gamepad1.IsButtonUp(buttons) && prevGamepad1.IsButtonDown(buttons);
+                gamepad1.IsButtonUp(buttons) && prevGamepad1.IsButtonDown(buttons)
+                || gamepad2.IsButtonUp(buttons) && prevGamepad2.IsButtonDown(buttons);
         }
 
         public bool CheckKeyboard(Keys key)

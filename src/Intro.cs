@@ -81,8 +81,7 @@ namespace BAH
             gamepad2 = GamePad.GetState(PlayerIndex.Two);
             #endregion
 
-            if (gamepad1.IsConnected)
-                isControllerConnected = true;
+            isControllerConnected = gamepad1.IsConnected;
 
             #region Escape & Enter & Gamepad Start & Gamepad A
             if (CheckKeyboard(Keys.Escape) || CheckKeyboard(Keys.Enter))
@@ -152,6 +151,7 @@ namespace BAH
                         Core.instance.GetBertil().ResetDamage();
                         Core.gamestate = Core.GameState.Singleplayer;
                         Core.instance.BossBombs.Clear();
+                        Core.instance.BossGrenades.Clear();
                         MediaPlayer.Stop();
                         MediaPlayer.Play(Core.instance.GetBertil().InGameSong);
                         if (Core.instance.TurretExist)

@@ -84,7 +84,7 @@ namespace BAH
                 Messages[i].Update(gameTime);
                 if (Messages[i].MessageColor.G >= 200 && Messages[i].FadeDown)
                 {
-                    Messages.RemoveAt(i);
+                    Messages.RemoveAt(i--);
                 }
             }
 

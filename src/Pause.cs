@@ -101,7 +101,7 @@ namespace BAH
                     MenuNav.Play();
                 }
             }
-            if (gamepad1.IsButtonDown(Buttons.DPadDown) && prevGamepad1.IsButtonUp(Buttons.DPadDown) || (gamepad1.ThumbSticks.Left.Y < 0f && prevGamepad1.ThumbSticks.Left.Y == 0f))
+            if (gamepad1.IsButtonDown(Buttons.DPadDown) && prevGamepad1.IsButtonUp(Buttons.DPadDown) || (gamepad1.ThumbSticks.Left.Y < 0f && prevGamepad1.ThumbSticks.Left.Y == 0f) || gamepad2.IsButtonDown(Buttons.DPadDown) && prevGamepad2.IsButtonUp(Buttons.DPadDown) || (gamepad2.ThumbSticks.Left.Y < 0f && prevGamepad2.ThumbSticks.Left.Y == 0f))
             {
                 if (selected < buttonList.Count - 1)
                 {

@@ -452,7 +452,7 @@ namespace BAH
                 Messages[i].Update(gameTime);
                 if(Messages[i].MessageColor.R <= 90)
                 {
-                    Messages.RemoveAt(i);
+                    Messages.RemoveAt(i--);
                 }
             }
 
@@ -515,6 +515,7 @@ namespace BAH
                 if (ShotgunReloading || RifleReloading || GrenadeLauncherReloading)
                 {
                     Messages.Add(new MessageBox("Unable to switch weapon while reloading!", true, "Dark", ""));
+                    ChangedWeapon = true;
                 }
 
                 if (CheckGamepad(Buttons.DPadLeft) && ChangedWeapon == false)
@@ -746,8 +747,7 @@ namespace BAH
 
 
             //##### If Controller is connected event ########
-            if (gamepad.IsConnected)
-                isControllerConnected = true;
+            isControllerConnected = gamepad.IsConnected;
             //###############################################
 
             //############ Wave Indicator Event ###########
@@ -853,10 +853,12 @@ namespace BAH
                 MiniReloading = true;
             }
             //################# Small Ammo Hud notification ##################################
-            if (ShotgunAmmo <= MaxShotgunAmmo / 2 || RifleAmmo <= MaxRifleAmmo / 2 || MiniAmmo <= MaxMiniAmmo / 2 || FlameAmmo <= MaxFlameAmmo / 2 || GrenadeLauncherAmmo <= MaxGrenadeAmmo / 2 || CannonAmmo <= MaxCannonAmmo / 2 || LaserAmmo <= MaxLaserAmmo / 2)
+            if (ShotgunAmmo <= MaxShotgunAmmo / 2 && EquippedWeapon == 2 || RifleAmmo <= MaxRifleAmmo / 2 && EquippedWeapon == 1 || MiniAmmo <= MaxMiniAmmo / 2 && EquippedWeapon == 7 || FlameAmmo <= MaxFlameAmmo / 2 && EquippedWeapon == 3 || GrenadeLauncherAmmo <= MaxGrenadeAmmo / 2 && EquippedWeapon == 4 || CannonAmmo <= MaxCannonAmmo / 2 && EquippedWeapon == 5 || LaserAmmo <= MaxLaserAmmo / 2 && EquippedWeapon == 6)
             {
                 HUDReload = true;
             }
+            else
+                HUDReload = false;
             if (HUDReload && !FadeOut)
             {
                 HUDReloadColor.G -= 6;

@@ -60,6 +60,12 @@ namespace BAH
             {
                 System.Console.WriteLine("No connection: " + e);
                 Connected = false;
+                if (e is WebException && _response == null)
+                    _response = ((WebException)e).Response;
+                if (_requestStream != null)
+                    _requestStream.Close();
+                if (_response != null)
+                    _response.Close();
                 return null;
             }
         }
@@ -121,8 +127,8 @@ namespace BAH
             string _hashInput = name + info + score + "HASH_SALT_PLACEHOLDER";
             string _postString = "TableName=" + tablename +
                                  "&ModeID=" + modeid +
-                                 "&Name=" + name +
-                                 "&Info=" + info +
+                                 "&Name=" + Uri.EscapeDataString(name) +
+                                 "&Info=" + Uri.EscapeDataString(info) +
                                  "&Score=" + score +
                                  "&Hash=" + hashString(_hashInput);
 
@@ -355,6 +361,7 @@ namespace BAH
 
                     points[i] = Core.instance.GetBertil().Score;
                     name[i] = Core.instance.text;
+                    wave[i] = Core.instance.GetBertil().Wave.ToString();
                     deaths[i] = 1;
                     break;
                 }
@@ -375,8 +382,7 @@ namespace BAH
             keyboard = Keyboard.GetState();
             gamepad = GamePad.GetState(PlayerIndex.One);
             bertil = Core.instance.GetBertil();
-            if (gamepad.IsConnected)
-                isControllerConnected = true;
+            isControllerConnected = gamepad.IsConnected;
 
 
             if (CheckKeyboard(Keys.Escape) || CheckGamepad(Buttons.Start) || CheckGamepad(Buttons.B) || CheckGamepad(Buttons.Back))

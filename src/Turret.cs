@@ -41,7 +41,7 @@ namespace BAH
 
         public Rectangle Hitbox()
         {
-            return new Rectangle((int)Position.X, (int)Position.Y, Texture.Width, Texture.Height); 
+            return new Rectangle((int)Position.X - Texture.Width / 2, (int)Position.Y - Texture.Height / 2, Texture.Width, Texture.Height); 
         }
 
 

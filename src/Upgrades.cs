@@ -241,13 +241,13 @@ namespace BAH
                 }
             }
 
-            if (gamepad1.IsConnected) isControllerConnected = true;
+            isControllerConnected = gamepad1.IsConnected;
             for (int i = 0; i < Messages.Count; i++)
             {
                 Messages[i].Update(gameTime);
                 if (Messages[i].MessageColor.G >= 178 && Messages[i].FadeDown)
                 {
-                    Messages.RemoveAt(i);
+                    Messages.RemoveAt(i--);
                 }
             }
 

@@ -1,5 +1,5 @@
 // Stand-in for the game's online highscore server, which can't be had here. It serves the two pages
-// that HighscoreDB (src/Classes/Score.cs) posts its forms to, on this machine only:
+// that HighscoreDB (src/Score.cs) posts its forms to, on this machine only:
 //   newscore.php       TableName, ModeID, Name, Info, Score, Hash: stores the score when Hash is the
 //                      MD5 hex of Name+Info+Score+"HASH_SALT_PLACEHOLDER", as sendScore computes it.
 //   requestscores.php  TableName, ModeID, Format: "SERVER_" and at most Format rows, best score first,

@@ -135,6 +135,16 @@ namespace BertilHunter.Tests
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(owner);
         }
 
+        /// <summary>A message that goes at its next update, then a new one after it: the new one must fade on that frame too.</summary>
+        protected void TheMessageAfterARemovedOneStillFades(List<BAH.MessageBox> messages)
+        {
+            var next = new BAH.MessageBox("next", true, "Dark", "");
+            messages.Add(new BAH.MessageBox("", false, "Dark", "") { MessageColor = new Color(0, 255, 0), FadeDown = true });
+            messages.Add(next);
+            Frames(1);
+            Assert.Equal(196, next.MessageColor.G);
+        }
+
         /// <summary>From the start through the intro to the main menu.</summary>
         protected void ToMainMenu()
         {

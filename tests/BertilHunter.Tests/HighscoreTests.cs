@@ -1,6 +1,7 @@
 using System;
 using System.Net.Http;
 using BAH;
+using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -50,6 +51,7 @@ namespace BertilHunter.Tests
             Die();
             Bertil.Score = 500;
             Bertil.Coins = 300;
+            Game.BossGrenades.Add(new Shot { frameSize = new Point(100, 99), totalFrames = new Point(9, 1) }); // still in flight from a boss fight
             Upgrades upgrades = Game.upgrades;
             upgrades.nextLevelFlame = upgrades.nextLevelCannon = upgrades.nextLevelLaser = upgrades.nextLevelMini = 2;
             upgrades.nextLevelMiniCost = 32000;
@@ -64,6 +66,7 @@ namespace BertilHunter.Tests
             Assert.Equal(100, Bertil.Health);
             Assert.True(Bertil.newWave);
             Assert.False(Game.TypeInName);
+            Assert.Empty(Game.BossGrenades);
             Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { upgrades.nextLevelFlame, upgrades.nextLevelCannon, upgrades.nextLevelLaser, upgrades.nextLevelMini });
             Assert.Equal(20000, upgrades.nextLevelMiniCost);
         }
@@ -149,6 +152,9 @@ namespace BertilHunter.Tests
             Assert.Equal(new[] { "1", "2" }, two.GetRanks()[..2]);
             Assert.Equal(new[] { "B", "C", "A", "" }, db.getScores("Rules", "1", 15).GetNames()[..4]);
             Assert.Equal(new[] { "Mode two", "" }, db.getScores("Rules", "2", 15).GetNames()[..2]);
+
+            Assert.Equal("OK", db.sendScore("Rules", "3", "Tom & Jerry+1", "1", 5));
+            Assert.Equal("Tom & Jerry+1", db.getScores("Rules", "3", 15).GetNames()[0]);
         }
     }
 }

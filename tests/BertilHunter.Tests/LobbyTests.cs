@@ -14,6 +14,7 @@ namespace BertilHunter.Tests
             LoneMinion().Health = 0;
             Until(() => Game.AchievementMessages.Count > 0, 5);
             Assert.Contains(Game.AchievementMessages, m => m.MessageText == "Completed wave!\n+ 500 Score!\n+ 255 Credits!");
+            TheMessageAfterARemovedOneStillFades(Game.AchievementMessages);
             Assert.Equal(155 + 500, Bertil.Score);
             Assert.Equal(50 + 255, Bertil.Coins);
             Assert.True(Bertil.FadeOut);
@@ -57,6 +58,7 @@ namespace BertilHunter.Tests
             Assert.Equal(1, Bertil.RifleLevel);
             Assert.Equal(credits, Bertil.Coins);
             Assert.Equal(3000, upgrades.nextLevelRifleCost);
+            TheMessageAfterARemovedOneStillFades(upgrades.Messages);
 
             Bertil.Coins = 10000;
             Press(Keys.Enter);
@@ -89,6 +91,7 @@ namespace BertilHunter.Tests
             Press(Keys.D2);
             Assert.Equal(2, Bertil.EquippedWeapon);
             Assert.Contains(Bertil.Messages, m => m.MessageText == "Switched to shotgun!");
+            TheMessageAfterARemovedOneStillFades(Bertil.Messages);
         }
 
         [Fact]
@@ -106,6 +109,7 @@ namespace BertilHunter.Tests
             Assert.True(Game.TurretExist);
             Turret turret = Game.GetBertilsTurret();
             Assert.Equal(new Vector2(500, 550), turret.Position);
+            Assert.Equal(turret.Position.ToPoint(), turret.Hitbox().Center); // around the sprite, drawn centred
 
             Press(Keys.Escape);
             Press(Keys.Up);

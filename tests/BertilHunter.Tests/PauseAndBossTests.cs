@@ -1,3 +1,4 @@
+using System.Reflection;
 using BAH;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
@@ -59,6 +60,21 @@ namespace BertilHunter.Tests
             float bombY = bomb.Position.Y;
             Frames(5);
             Assert.True(bomb.Position.Y > bombY);
+
+            // both volleys at 540; the first volley again after the attack chain wraps
+            FieldInfo attackchain = pipebeard.GetType().GetField("Attackchain", BindingFlags.NonPublic | BindingFlags.Instance);
+            attackchain.SetValue(pipebeard, 541f);
+            Frames(1);
+            Assert.True(Field<bool>(pipebeard, "RightBigGun") && Field<bool>(pipebeard, "RightSmallGun2"));
+            attackchain.SetValue(pipebeard, 1f);
+            Frames(2);
+            Assert.True(Field<bool>(pipebeard, "LeftSmallGun1") && Field<bool>(pipebeard, "RightSmallGun3"));
+
+            // a big gun's grenade hurts a player whose armor is used up
+            Bertil.Armor = 0;
+            float playerHealth = Bertil.Health;
+            Game.BossGrenades[0].Position = Bertil.Position;
+            Until(() => { Game.BossBombs.Clear(); return Bertil.Health < playerHealth; }, 100);
 
             float health = Field<float>(pipebeard, "Health");
             Mouse(660, 177, true);

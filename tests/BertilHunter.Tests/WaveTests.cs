@@ -49,6 +49,15 @@ namespace BertilHunter.Tests
             float distance = Game.Alien.Min(alien => (alien.Position - Bertil.Position).Length());
             Frames(60);
             Assert.True(Game.Alien.Min(alien => (alien.Position - Bertil.Position).Length()) < distance);
+
+            // the first rammer bounces off the first minion when it runs into it
+            Game.Zombie.Clear();
+            Game.Retarded.RemoveRange(1, Game.Retarded.Count - 1);
+            Game.Alien.RemoveRange(1, Game.Alien.Count - 1);
+            Enemy rammer = Game.Retarded[0], minion = Game.Alien[0];
+            rammer.Position = minion.Position + new Vector2(10, 0);
+            Frames(1);
+            Assert.True((rammer.Position - minion.Position).Length() > 80);
         }
 
         [Fact]
@@ -99,6 +108,7 @@ namespace BertilHunter.Tests
             Until(() => !Game.Alien.Contains(minion), 60);
             Assert.True(Bertil.Score >= 155 && Bertil.Coins >= 50);
             Assert.Contains(Game.Messages, m => m.MessageText == "Minion killed! +155 Score, +50 Credits!");
+            TheMessageAfterARemovedOneStillFades(Game.Messages);
         }
 
         [Fact]
@@ -115,6 +125,9 @@ namespace BertilHunter.Tests
             Until(() => !Bertil.RifleReloading, 100);
             Frames(1);
             Assert.Equal("10/10", Bertil.Ammostring);
+            Bertil.ShotgunAmmo = 2; // a low shotgun is not in hand: no prompt to reload the full rifle
+            Frames(1);
+            Assert.False(Bertil.HUDReload);
 
             for (int i = 0; i < 10; i++)
             {
